@@ -69,9 +69,9 @@ public class CamControlOwn : MonoBehaviour {
     {
         for (int i = 0; i < Input.touchCount; i++)
         {
-            if (Input.GetTouch(0).phase == TouchPhase.Moved)
+            if (Input.GetTouch(i).phase == TouchPhase.Moved)
             {
-                Vector2 Direction = Input.GetTouch(0).deltaPosition;
+                Vector2 Direction = Input.GetTouch(i).deltaPosition;
                 for (int x= 0; x < allObjects.Length; x++)
                 {
                     
@@ -98,6 +98,7 @@ public class CamControlOwn : MonoBehaviour {
                             {
                                 condition = 0;
                             }
+                            break;
                         }
                         else
                         {
