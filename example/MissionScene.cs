@@ -151,7 +151,7 @@ public static class MissionScene {
 	}
 
 	/// <summary>
-	/// wait S, touch DX DY [DX DY ...], key NAME or click METHOD [ARG ...].
+	/// wait S, touch DX DY [DX DY ...], key NAME, click METHOD [ARG ...] or set FIELD VALUE.
 	/// </summary>
 	public static void Run (string command)
 	{
@@ -180,6 +180,11 @@ public static class MissionScene {
 			if (method.Invoke (handler, arguments) is IEnumerator routine) {
 				handler.StartCoroutine (routine);
 			}
+			break;
+		case "set":
+			// As the inspector or a pickup script sets a field of the handler.
+			var field = typeof (Gameplay_Script_Handler).GetField (words [1]);
+			field.SetValue (Handler (), Convert.ChangeType (words [2], field.FieldType, CultureInfo.InvariantCulture));
 			break;
 		default:
 			throw new ArgumentException ("unknown command " + words [0]);
