@@ -6,14 +6,14 @@ using Xunit;
 
 public class MissionFlowTests {
 
-	static Gameplay_Script_Handler Play (int level, params string[] commands)
+	internal static Gameplay_Script_Handler Play (int level, params string[] commands)
 	{
 		MissionScene.Start (level);
 		Then (commands);
 		return MissionScene.Handler ();
 	}
 
-	static void Then (params string[] commands)
+	internal static void Then (params string[] commands)
 	{
 		foreach (var command in commands) {
 			MissionScene.Run (command);
