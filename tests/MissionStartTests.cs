@@ -20,5 +20,8 @@ public class MissionStartTests {
 		Assert.Equal (spawn, gsh.ShooterThirdPerson.transform.position);
 		Assert.Equal (100f, gsh.ShooterThirdPerson.GetComponent<vThirdPersonController> ().maxHealth);
 		Assert.False (gsh.EnemiesLevelWise [3].activeSelf);
+		Assert.NotNull (gsh.Weapon);
+		var music = SoundManager_Script._instance.musicSource;
+		Assert.True (music.isPlaying && music.clip == SoundManager_Script._instance.gpSound);
 	}
 }
