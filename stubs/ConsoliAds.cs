@@ -8,12 +8,12 @@ public class ConsoliAds {
 
 	public static ConsoliAds Instance { get; } = new ConsoliAds ();
 
-	// A placeholder store page; the service reads the real one from its settings.
-	public string rateUsUrl = "market://details?id=placeholder";
-
+	/// <summary>
+	/// A placeholder store page; the service reads the real one from its settings.
+	/// </summary>
 	public string RateUsURL ()
 	{
-		return rateUsUrl;
+		return "market://details?id=placeholder";
 	}
 
 	internal static void RewardedVideoShown ()
