@@ -557,8 +557,8 @@ public class Gameplay_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 		}
 		hide_all_game_play_buttons ();
 		// The pause itself lands 1.2 scaled seconds later. The dialog shows immediately, while the
-		// game keeps running briefly.
-		StartCoroutine (delayedTimeScaler_Pause ());
+		// game keeps running briefly; resume_game_play stops it by name.
+		StartCoroutine ("delayedTimeScaler_Pause");
 		pause_dailoug.SetActive (true);
 	}
 
@@ -637,6 +637,7 @@ public class Gameplay_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 			SoundManager_Script._instance.buttonClickSound ();
 			SoundManager_Script._instance.gp_Sound_Resume ();
 		}
+		StopCoroutine ("delayedTimeScaler_Pause");
 		show_all_game_play_buttons ();
 		Time.timeScale = 1;
 		pause_dailoug.SetActive (false);

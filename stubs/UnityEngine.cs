@@ -169,7 +169,25 @@ namespace UnityEngine
 		/// </summary>
 		public void StartCoroutine (IEnumerator routine)
 		{
-			var r = new Routine { body = routine };
+			Begin (new Routine { body = routine });
+		}
+
+		/// <summary>
+		/// Starts this script's method of that name; StopCoroutine with the same name stops it.
+		/// </summary>
+		public void StartCoroutine (string methodName)
+		{
+			var m = GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null);
+			Begin (new Routine { body = (IEnumerator)m.Invoke (this, null), name = methodName });
+		}
+
+		public void StopCoroutine (string methodName)
+		{
+			routines.RemoveAll (r => r.name == methodName);
+		}
+
+		void Begin (Routine r)
+		{
 			routines.Add (r);
 			Step (r);
 		}
@@ -195,6 +213,7 @@ namespace UnityEngine
 
 	internal class Routine {
 		public IEnumerator body;
+		public string name;
 		public double resumeAt;
 		public int frame;
 	}

@@ -25,6 +25,9 @@ public class PauseStoreTests {
 		Assert.True (gsh.gp_1.activeSelf);
 		Then ("key Escape");
 		Assert.True (gsh.pause_dailoug.activeSelf);
+		// A resume before the pause lands stops it.
+		Then ("click resume_game_play", "wait 1.3");
+		Assert.Equal (1f, Time.timeScale);
 	}
 
 	[Fact]
