@@ -385,6 +385,10 @@ public class Gameplay_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 
 	public void CloseStore()
 	{
+		if (SoundManager_Script._instance != null) {
+			SoundManager_Script._instance.gp_Sound_Resume ();
+		}
+		show_all_game_play_buttons ();
 		StoreDialog.SetActive (false);
 		Time.timeScale = 1f;
 	}

@@ -54,6 +54,8 @@ public class PauseStoreTests {
 		Then ("click CloseStore");
 		Assert.Equal (1f, Time.timeScale);
 		Assert.False (gsh.StoreDialog.activeSelf);
+		Assert.True (gsh.gp_1.activeSelf);
+		Assert.True (SoundManager_Script._instance.musicSource.isPlaying);
 	}
 
 	[Theory]
