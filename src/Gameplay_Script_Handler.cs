@@ -132,7 +132,7 @@ public class Gameplay_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 
 		PlayerPrefs.SetInt ("ChartBoastPart", 1);
 		// loadNextLevel indexes totalLevels by the level number itself.
-		if (selectedLevel_Prefs <= totalLevels.Length) {
+		if (selectedLevel_Prefs < totalLevels.Length) {
 			loadNextLevel (selectedLevel_Prefs);
 		}
 
