@@ -8,7 +8,7 @@ public class CamControlOwn : MonoBehaviour {
     public GameObject[] downLimit;
     public GameObject[] allObjects;
     int condition = 0;
-    int l = 0;
+    int sourceIndex = 0;
 
 
 
@@ -27,33 +27,33 @@ public class CamControlOwn : MonoBehaviour {
             Debug.LogError("len : " + allObjects.Length);
             for (int i = 0; i < rightLimit.Length; i++)
             {
-                allObjects[i] = rightLimit[l];
+                allObjects[i] = rightLimit[sourceIndex];
                 Debug.LogError("i" + i);
-                l++;
+                sourceIndex++;
             }
             Debug.LogError("len : " + allObjects.Length);
-            // l indexes the source array, so it restarts at 0 for each block while i carries on
-            // from where the previous block ended.
-            l = 0;
+            // sourceIndex restarts at 0 for each block, while i carries on from where the previous
+            // block ended.
+            sourceIndex = 0;
             for (int i = rightLimit.Length; i < leftLimit.Length + rightLimit.Length; i++)
             {
-                allObjects[i] = leftLimit[l];
+                allObjects[i] = leftLimit[sourceIndex];
                 Debug.LogError("i1" + i);
-                l++;
+                sourceIndex++;
             }
-            l = 0;
+            sourceIndex = 0;
             for (int i = rightLimit.Length + leftLimit.Length; i < upLimit.Length + rightLimit.Length + leftLimit.Length; i++)
             {
-                allObjects[i] = upLimit[l];
+                allObjects[i] = upLimit[sourceIndex];
                 Debug.LogError("i2" + i);
-                l++;
+                sourceIndex++;
             }
-            l = 0;
+            sourceIndex = 0;
             for (int i = rightLimit.Length + leftLimit.Length + upLimit.Length; i < allObjects.Length; i++)
             {
-                allObjects[i] = downLimit[l];
+                allObjects[i] = downLimit[sourceIndex];
                 Debug.LogError("i3" + i);
-                l++;
+                sourceIndex++;
             }
             // allObstacle runs parallel to allObjects, and FixedUpdate uses one index for both.
             // Every tagged object needs a Renderer, or reading isVisible throws.
