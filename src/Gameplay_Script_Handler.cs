@@ -417,9 +417,9 @@ public class Gameplay_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 	/// Shows a secondary objective chosen by its index in the current level's secObjective array.
 	/// Unlike the primary version, it leaves showingPrimaryObjectives unchanged.
 	/// </summary>
-	void initializeObjective_Text (int temp)
+	void initializeObjective_Text (int objectiveIndex)
 	{
-		objectives.text = totalLevels [selectedLevel_Prefs].GetComponent<LevelViewModel_Handler> ().secObjective [temp];
+		objectives.text = totalLevels [selectedLevel_Prefs].GetComponent<LevelViewModel_Handler> ().secObjective [objectiveIndex];
 		objective_dailoug.SetActive (true);
 	}
 	public LevelViewModel_Handler returnCurrentLevelViewModel ()
@@ -430,9 +430,9 @@ public class Gameplay_Script_Handler : MonoBehaviour, IGSSInAppPurchases {
 	{
 		initializeObjective_Text ();
 	}
-	public void showSecondaryObjectives(int temp)
+	public void showSecondaryObjectives(int objectiveIndex)
 	{
-		initializeObjective_Text (temp);
+		initializeObjective_Text (objectiveIndex);
 	}
 	void LateUpdate ()
 	{
